@@ -31,6 +31,9 @@ namespace AppV_Client_Interaction
         {
             InitializeComponent();
 
+            RegistrySystemDataInitialize();
+            RegistrySystemDataTVFill();
+
             AboutVersion.Text = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
 
