@@ -84,8 +84,8 @@ namespace AppV_Client_Interaction
                     TreeViewLocation Classesu = new TreeViewLocation("Classes\\", "", "", "", "Key for containing user specific 'extension' settings (like COM and FTA).  Created as part of the OS.");
                     SOFTWAREu.ChildLocations.Add(Classesu);
 
-                        TreeViewLocation vClesu = new TreeViewLocation("AppV\\", "", "", "", "Key for containing user specific Software data and settings for the Microsoft App-V product.  Created as part of the App-V Client Istallation.");
-                        Classesu.ChildLocations.Add(vClesu);
+                        TreeViewLocation AppVClassesu = new TreeViewLocation("AppV\\", "", "", "", "Key for containing user specific Software data and settings for the Microsoft App-V product.  Created as part of the App-V Client Istallation.");
+                        Classesu.ChildLocations.Add(AppVClassesu);
 
         }
 
