@@ -275,14 +275,11 @@ namespace AppV_Client_Interaction
         /// margins. It runs on every resize and every zoom change. The catch swallows calls made
         /// before named elements exist.
         /// </summary>
-        private void AdjustStuff(double NewHeight, double NewWidth)
+        private void AdjustStuff(double winHeight, double winWidth)
         {
             try
             {
                 // Set Background and Window size!
-                double winHeight = NewHeight;
-                double winWidth = NewWidth;
-
                 MainCanvas.Height = winHeight;
                 MainCanvas.Width = winWidth;
 
