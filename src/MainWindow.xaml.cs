@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using AppV_Client_Interaction;
 using System.Reflection;
 using System.Resources;
 
